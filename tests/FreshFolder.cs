@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -46,6 +47,22 @@ namespace TransferKScale.Tests
             }
         }
 
+        /// <summary>Lays out the share of the scale at address with the seven folders a scale has.</summary>
+        protected static string Share(string address)
+        {
+            string share = Path.Combine("scales", address, "scale");
+            foreach (string folder in new[] { "resources/icons/item", "resources/publi", "printer/ticket", "printer/label",
+                                              "printer/images", "keyboard1", "resources/icons/vendor" })
+                Directory.CreateDirectory(Path.Combine(share, folder));
+            return share;
+        }
+
+        protected static void Put(string file, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, text);
+        }
+
         /// <summary>Builds the form as Program.Main does and runs its Load.</summary>
         protected static Transfer Start(params string[] args)
         {
@@ -57,6 +74,22 @@ namespace TransferKScale.Tests
         protected static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls[name];
+        }
+
+        /// <summary>Ticks folder list items as a click does.</summary>
+        protected static void Tick(Form form, params int[] items)
+        {
+            CheckedListBox list = Find<CheckedListBox>(form, "CheckLBFolders");
+            foreach (int item in items)
+            {
+                list.SetItemChecked(item, !list.GetItemChecked(item));
+                list.SelectedIndex = item;
+            }
+        }
+
+        protected static KScale Scales(Transfer form)
+        {
+            return (KScale)typeof(Transfer).GetField("TouchKScale", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         protected static string Log()
