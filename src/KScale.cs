@@ -124,8 +124,7 @@ namespace TransferKScale
 				{
                     using(OleDbCommand com = conexion.CreateCommand ())
                     {
-                        // The Bal index follows this order, so index + 1, used in the ping log
-                        // lines, is a position in this list and not the scale number nBal.
+                        // The Bal index follows this order.
                         com.CommandText = "select * from equipos order by modelo desc, numero_eqp";
                         conexion.Open();
 
@@ -390,8 +389,8 @@ namespace TransferKScale
 				if (Repl_Ping.Status == IPStatus.Success)
 				{
 					Bal[Balanza].lPing = true;
-					Console.WriteLine( "Hay Ping con la balanza " + (Balanza+1));
-					log.WriteLine (Recursos_Localizables.StringResources.Log_PingOK + "\t" + (Balanza + 1));
+					Console.WriteLine( "Hay Ping con la balanza " + Bal[Balanza].nBal);
+					log.WriteLine (Recursos_Localizables.StringResources.Log_PingOK + "\t" + Bal[Balanza].nBal);
 					ProgLog.AppendText ("\r\n\t" + Recursos_Localizables.StringResources.TbMs_PingOK + " " + Bal[Balanza].nBal);
 				}
 				else
@@ -399,8 +398,8 @@ namespace TransferKScale
 					Bal[Balanza].lPing = false;
                     // A scale that cannot be pinged is also marked as not accessible.
                     Bal[Balanza].lAccess = false;
-					Console.WriteLine( "No Ping con la balanza " + (Balanza+1));
-					log.WriteLine (Recursos_Localizables.StringResources.Log_PingNoOK + "\t" + (Balanza + 1));
+					Console.WriteLine( "No Ping con la balanza " + Bal[Balanza].nBal);
+					log.WriteLine (Recursos_Localizables.StringResources.Log_PingNoOK + "\t" + Bal[Balanza].nBal);
 					ProgLog.AppendText ("\r\n\t" + Recursos_Localizables.StringResources.TbMs_PingNoOK + " " + Bal[Balanza].nBal);
 				}
 			}
@@ -408,9 +407,9 @@ namespace TransferKScale
 			{
 				Bal[Balanza].lPing = false;
                 Bal[Balanza].lAccess = false;
-				log.WriteLine (Recursos_Localizables.StringResources.Log_PingNoOK + "\t" + (Balanza + 1));
+				log.WriteLine (Recursos_Localizables.StringResources.Log_PingNoOK + "\t" + Bal[Balanza].nBal);
 				ProgLog.AppendText ("\r\n\t" + Recursos_Localizables.StringResources.TbMs_PingNoOK+ " " + Bal[Balanza].nBal);
-				Console.WriteLine("No Ping con la balanza " + (Balanza+1));
+				Console.WriteLine("No Ping con la balanza " + Bal[Balanza].nBal);
     			Console.WriteLine(ex.ToString());
 			}
 		}

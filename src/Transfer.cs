@@ -161,6 +161,12 @@ namespace TransferKScale
                     case "Transfer":
                         ExecPTransfer(ExecParam);
                         break;
+                    case "Delete":
+                        ExecPDelete(ExecParam);
+                        break;
+                    case "Getfiles":
+                        ExecPGetfiles(ExecParam);
+                        break;
                 }
             }
             catch (Exception eMyErr)
@@ -209,6 +215,70 @@ namespace TransferKScale
                 throw new InvalidOperationException(eMyPar.Message);
             }
         }   
+
+        /// <summary>
+        /// Ejecutar los parámetros del borrado
+        /// </summary>
+        /// <param name="ExecParam">Parámetros</param>
+        private void ExecPDelete(StartUpParam ExecParam)
+        {
+            try
+            {
+                switch (ExecParam.ipDest)
+                {
+                    case "All":     // Borrar en todas las balanzas de la red
+                        if (FlagDBScales) TouchKScale.DeleteFilesNet();
+                        else throw new InvalidOperationException(
+                                        "No Scale on DataBase");
+                        break;
+                    case "Server":
+                        if (FlagDBScales) TouchKScale.DeleteFiles(0);
+                        else throw new InvalidOperationException(
+                                        "No Scale on DataBase");
+                        break;
+                    default:
+                        IpServidora = ExecParam.ipDest;
+                        TouchKScale.Bal[0].ipConvert = IpServidora;
+                        TouchKScale.Bal[0].nBal = 1;
+                        TouchKScale.DeleteFiles(0);
+                        break;
+                }
+            }
+            catch (Exception eMyPar)
+            {
+                throw new InvalidOperationException(eMyPar.Message);
+            }
+        }
+
+        /// <summary>
+        /// Ejecutar los parámetros de la recepción de ficheros
+        /// </summary>
+        /// <param name="ExecParam">Parámetros</param>
+        private void ExecPGetfiles(StartUpParam ExecParam)
+        {
+            try
+            {
+                switch (ExecParam.ipDest)
+                {
+                    case "All":     // Como en BtGetFiles_Click, se copia desde la servidora
+                    case "Server":
+                        if (FlagDBScales) TouchKScale.ReceiveFiles(0, ExecParam.OverW);
+                        else throw new InvalidOperationException(
+                                        "No Scale on DataBase");
+                        break;
+                    default:
+                        IpServidora = ExecParam.ipDest;
+                        TouchKScale.Bal[0].ipConvert = IpServidora;
+                        TouchKScale.Bal[0].nBal = 1;
+                        TouchKScale.ReceiveFiles(0, ExecParam.OverW);
+                        break;
+                }
+            }
+            catch (Exception eMyPar)
+            {
+                throw new InvalidOperationException(eMyPar.Message);
+            }
+        }
 
         /// <summary>
         /// Address typed in the boxes or passed on the command line; saved at close in manual mode.
