@@ -22,6 +22,14 @@ namespace TransferKScale.Tests
             return File.Exists("scales/" + address + "/scale/printer/ticket/sub/s1.txt");
         }
 
+        /// <summary>Chooses the combo entry, clicks the button and closes the form.</summary>
+        private static void Press(Transfer form, int entry, string button)
+        {
+            Find<ComboBox>(form, "CbScales").SelectedIndex = entry;
+            Find<Button>(form, button).PerformClick();
+            form.Close();
+        }
+
         [Theory]
         [InlineData(0, true, false, false)]
         [InlineData(1, true, true, true)]
@@ -30,41 +38,26 @@ namespace TransferKScale.Tests
         {
             Transfer form = Start();
             Tick(form, 0);
-            Find<ComboBox>(form, "CbScales").SelectedIndex = entry;
-            Find<Button>(form, "BtTransferFiles").PerformClick();
-            form.Close();
+            Press(form, entry, "BtTransferFiles");
 
             Assert.Equal(new[] { server, second, third }, new[] { "127.0.0.1", "127.0.0.2", "127.0.0.3" }.Select(Sent));
             Assert.False(Directory.GetFileSystemEntries(".", "L:*").Any());
         }
 
-        [Fact]
-        public void SendWithoutOverwriteKeepsAnExistingFileAndGoesOn()
+        [Theory]
+        [InlineData(false, "old")]
+        [InlineData(true, "new")]
+        public void OverwriteBoxDecidesWhetherAnExistingFileIsReplaced(bool overwrite, string kept)
         {
             Put("scales/127.0.0.2/scale/printer/ticket/t1.txt", "old");
             Transfer form = Start();
             Tick(form, 3);
-            Find<ComboBox>(form, "CbScales").SelectedIndex = 3;
-            Find<Button>(form, "BtTransferFiles").PerformClick();
-            form.Close();
+            Find<CheckBox>(form, "chBxOverWrite").Checked = overwrite;
+            Press(form, 3, "BtTransferFiles");
 
-            Assert.Equal("old", File.ReadAllText("scales/127.0.0.2/scale/printer/ticket/t1.txt"));
+            Assert.Equal(kept, File.ReadAllText("scales/127.0.0.2/scale/printer/ticket/t1.txt"));
             Assert.True(Sent("127.0.0.2"));
-            Assert.Contains("Fichero no sobrescrito\tt1.txt", Log());
-        }
-
-        [Fact]
-        public void SendWithOverwriteReplacesAnExistingFile()
-        {
-            Put("scales/127.0.0.2/scale/printer/ticket/t1.txt", "old");
-            Transfer form = Start();
-            Tick(form, 3);
-            Find<CheckBox>(form, "chBxOverWrite").Checked = true;
-            Find<ComboBox>(form, "CbScales").SelectedIndex = 3;
-            Find<Button>(form, "BtTransferFiles").PerformClick();
-            form.Close();
-
-            Assert.Equal("new", File.ReadAllText("scales/127.0.0.2/scale/printer/ticket/t1.txt"));
+            Assert.Equal(!overwrite, Log().Contains("Fichero no sobrescrito\tt1.txt"));
         }
 
         [Fact]
@@ -76,9 +69,7 @@ namespace TransferKScale.Tests
             Assert.All(Enumerable.Range(0, list.Items.Count), item => Assert.True(list.GetItemChecked(item)));
             Tick(form, 4);
             Assert.False(list.GetItemChecked(0));
-            Find<ComboBox>(form, "CbScales").SelectedIndex = 0;
-            Find<Button>(form, "BtTransferFiles").PerformClick();
-            form.Close();
+            Press(form, 0, "BtTransferFiles");
 
             Assert.True(Sent("127.0.0.1"));
             Assert.False(File.Exists("scales/127.0.0.1/scale/printer/label/l1.txt"));
@@ -106,9 +97,7 @@ namespace TransferKScale.Tests
             Put("scales/127.0.0.2/scale/printer/label/l2.txt", "label");
             Transfer form = Start();
             Tick(form, 3);
-            Find<ComboBox>(form, "CbScales").SelectedIndex = 3;
-            Find<Button>(form, "BtGetFiles").PerformClick();
-            form.Close();
+            Press(form, 3, "BtGetFiles");
 
             Assert.Equal("deep", File.ReadAllText("Tickets/deep/d1.txt"));
             Assert.False(File.Exists("Labels/l2.txt"));
