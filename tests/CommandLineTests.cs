@@ -22,8 +22,7 @@ namespace TransferKScale.Tests
         public void DeleteEmptiesTheServersFoldersAndKeepsThem()
         {
             ScaleList(new object[] { 1, "127.0.0.1", "1" }, new object[] { 2, "127.0.0.2", "0" });
-            Share("127.0.0.1");
-            Share("127.0.0.2");
+            Share("127.0.0.1", "127.0.0.2");
             Put("scales/127.0.0.1/scale/printer/ticket/deep/t1.txt", "ticket");
             Put("scales/127.0.0.1/scale/keyboard1/k1.txt", "keys");
             Put("scales/127.0.0.2/scale/keyboard1/k1.txt", "keys");
@@ -38,8 +37,7 @@ namespace TransferKScale.Tests
         public void LogNamesEachScaleByItsNumberOnPingAndAccessLines()
         {
             ScaleList(new object[] { 7, "127.0.0.3", "0" }, new object[] { 5, "127.0.0.2", "0" });
-            Share("127.0.0.2");
-            Share("127.0.0.3");
+            Share("127.0.0.2", "127.0.0.3");
             Start("\\\\All", "-h");
 
             Assert.Matches("Hay ping con la balanza\t5\r?\nAcceso correcto a la balanza: 5", Log());

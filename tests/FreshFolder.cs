@@ -47,14 +47,13 @@ namespace TransferKScale.Tests
             }
         }
 
-        /// <summary>Lays out the share of the scale at address with the seven folders a scale has.</summary>
-        protected static string Share(string address)
+        /// <summary>Lays out the share of each scale at these addresses with the seven folders a scale has.</summary>
+        protected static void Share(params string[] addresses)
         {
-            string share = Path.Combine("scales", address, "scale");
-            foreach (string folder in new[] { "resources/icons/item", "resources/publi", "printer/ticket", "printer/label",
-                                              "printer/images", "keyboard1", "resources/icons/vendor" })
-                Directory.CreateDirectory(Path.Combine(share, folder));
-            return share;
+            foreach (string address in addresses)
+                foreach (string folder in new[] { "resources/icons/item", "resources/publi", "printer/ticket", "printer/label",
+                                                  "printer/images", "keyboard1", "resources/icons/vendor" })
+                    Directory.CreateDirectory(Path.Combine("scales", address, "scale", folder));
         }
 
         protected static void Put(string file, string text)

@@ -11,7 +11,7 @@ namespace TransferKScale.Tests
         {
             ScaleList(new object[] { 1, "127.0.0.1", "1" }, new object[] { 2, "127.000.000.002", "0" },
                       new object[] { 3, "127.0.0.3", "0" });
-            foreach (string address in new[] { "127.0.0.1", "127.0.0.2", "127.0.0.3" }) Share(address);
+            Share("127.0.0.1", "127.0.0.2", "127.0.0.3");
             Put("Tickets/t1.txt", "new");
             Put("Tickets/sub/s1.txt", "sub");
             Put("Labels/l1.txt", "label");
