@@ -543,7 +543,7 @@ namespace TransferKScale
                 // empty.
                 for (int i = 0; i < 4; i++)
                 {
-                    TBips[i] = TBips[i].Replace("\r\n", String.Empty);
+                    TBips[i] = TBips[i].Trim();
                 }
                 TBip1.Text = TBips[0];
                 TBip2.Text = TBips[1];

@@ -38,6 +38,10 @@ namespace TransferKScale.Tests
                          new[] { "TBip1", "TBip2", "TBip3", "TBip4" }.Select(name => Find<TextBox>(form, name).Text));
             form.Close();
             Assert.Equal("127.0.0.4" + System.Environment.NewLine, File.ReadAllText("ipServidora.txt"));
+
+            form = Start();
+            Assert.Equal("4", Find<TextBox>(form, "TBip4").Text);
+            form.Close();
         }
 
         [Fact]
