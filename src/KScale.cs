@@ -561,19 +561,26 @@ namespace TransferKScale
 					if (Bal[Balanza].lAccess)			
 					{
 						string Origen;
-						foreach(string[] Dir in DirVector)
-						{							
-							// Entry layout: [0] must be "TRUE" to enable it, [1] is the local
-							// folder, [2] is the path under the scale share root.
-							if (Dir[0]=="TRUE"&(Dir[1]!=System.String.Empty))
-							{								
-								Origen = Unit2Map + ":\\" + Dir[2];
-								// Receiving copies from the scale to the local folder.
-								// TransferFiles copies the other way.
-								DirectoryCopy(Origen, Dir[1], OverWrite);
+						try
+						{
+							foreach(string[] Dir in DirVector)
+							{							
+								// Entry layout: [0] must be "TRUE" to enable it, [1] is the local
+								// folder, [2] is the path under the scale share root.
+								if (Dir[0]=="TRUE"&(Dir[1]!=System.String.Empty))
+								{								
+									Origen = Unit2Map + ":\\" + Dir[2];
+									// Receiving copies from the scale to the local folder.
+									// TransferFiles copies the other way.
+									DirectoryCopy(Origen, Dir[1], OverWrite);
+								}
 							}
 						}
-						UnMapUnit(Unit2Map);
+						finally
+						{
+							// Frees the letter even when a copy throws, so the next scale can be mapped.
+							UnMapUnit(Unit2Map);
+						}
 					}
 				}
 				
@@ -607,15 +614,22 @@ namespace TransferKScale
                     if (Bal[Balanza].lAccess)
                     {
                         string Destino;
-                        foreach (string[] Dir in DirVector)
+                        try
                         {
-                            if (Dir[0] == "TRUE" & (Dir[1] != System.String.Empty))
+                            foreach (string[] Dir in DirVector)
                             {
-                                Destino = Unit2Map + ":\\" + Dir[2];
-                                DirectoryCopy(Dir[1], Destino, OverWrite);
+                                if (Dir[0] == "TRUE" & (Dir[1] != System.String.Empty))
+                                {
+                                    Destino = Unit2Map + ":\\" + Dir[2];
+                                    DirectoryCopy(Dir[1], Destino, OverWrite);
+                                }
                             }
                         }
-                        UnMapUnit(Unit2Map);
+                        finally
+                        {
+                            // Frees the letter even when a copy throws, so the next scale can be mapped.
+                            UnMapUnit(Unit2Map);
+                        }
                     }
 				}
 				
@@ -685,16 +699,23 @@ namespace TransferKScale
 					if (Bal[Balanza].lAccess)
 					{	
 						string Origen;
-						foreach (string[] Dir in DirVector)
+						try
 						{
-							if (Dir[0]=="TRUE"&(Dir[1]!=System.String.Empty))
+							foreach (string[] Dir in DirVector)
 							{
-								Origen = Unit2Map + ":\\" + Dir[2];
-								// false empties the scale folder but keeps the folder itself.
-								DeleteDirectory(Origen, false);
-							}
-						}		
-						UnMapUnit(Unit2Map);
+								if (Dir[0]=="TRUE"&(Dir[1]!=System.String.Empty))
+								{
+									Origen = Unit2Map + ":\\" + Dir[2];
+									// false empties the scale folder but keeps the folder itself.
+									DeleteDirectory(Origen, false);
+								}
+							}		
+						}
+						finally
+						{
+							// Frees the letter even when a deletion throws, so the next scale can be mapped.
+							UnMapUnit(Unit2Map);
+						}
 					}
 				}
 				

@@ -103,6 +103,22 @@ namespace TransferKScale.Tests
             Assert.False(File.Exists("Labels/l2.txt"));
         }
 
+        [Theory]
+        [InlineData("BtGetFiles", "scales/127.0.0.2/scale/printer/ticket")]
+        [InlineData("BtTransferFiles", "Tickets")]
+        public void CopyThatFailsOnOneScaleLeavesTheDriveFreeForTheNext(string button, string missing)
+        {
+            Put("scales/127.0.0.3/scale/printer/ticket/t3.txt", "third");
+            Transfer form = Start();
+            Tick(form, 3);
+            Directory.Delete(missing, true);
+            Find<ComboBox>(form, "CbScales").SelectedIndex = 3;
+            Find<Button>(form, button).PerformClick();
+            Press(form, 4, "BtGetFiles");
+
+            Assert.Equal("third", File.ReadAllText("Tickets/t3.txt"));
+        }
+
         [Fact]
         public void EraseEmptiesTheTickedFoldersOnEveryScaleAndKeepsThem()
         {
