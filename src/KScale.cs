@@ -352,13 +352,13 @@ namespace TransferKScale
 		public void DirectoryCopy(string sourceDirName, string destDirName, bool OverWrite)
 		{
 			DirectoryInfo dir = new DirectoryInfo (sourceDirName);
-			DirectoryInfo[] dirs = dir.GetDirectories();
 
 			if (!dir.Exists)
 			{
 				log.WriteLine ("Source directory does not exist.");
 				throw new DirectoryNotFoundException("Source directory does not exist.");
 			}
+			DirectoryInfo[] dirs = dir.GetDirectories();
 			if (!Directory.Exists(destDirName))
 			{
 				// Creates any missing parent folders as well.
@@ -412,6 +412,10 @@ namespace TransferKScale
 				Console.WriteLine("No Ping con la balanza " + Bal[Balanza].nBal);
     			Console.WriteLine(ex.ToString());
 			}
+			finally
+			{
+				pinger.Dispose();
+			}
 		}
 
 
@@ -447,6 +451,7 @@ namespace TransferKScale
                 string message = netmap.StandardOutput.ReadToEnd();
                 Console.WriteLine(message);
                 netmap.WaitForExit(300);
+                netmap.Dispose();
 				// The password is masked before the command line is echoed.
 				Console.WriteLine(arguments.Replace(PassScale, "****"));
             
@@ -497,6 +502,8 @@ namespace TransferKScale
 				bool process2exit = netunMap.Start();
 			
 				string message = netunMap.StandardOutput.ReadToEnd();
+				netunMap.WaitForExit(300);
+				netunMap.Dispose();
 				Console.WriteLine(message);
 				if (message != "")
 				{

@@ -693,10 +693,10 @@ namespace TransferKScale
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 sw.WriteLine(DateTime.Now.ToString()
-                    + " " + StringResources.Log_ErrParamTransfer);
+                    + " " + StringResources.Log_ErrParamTransfer + ": " + ex.GetBaseException().Message);
 
                 sw.WriteLine(StringResources.Log_StopTransfer);
             }
@@ -767,10 +767,10 @@ namespace TransferKScale
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 sw.WriteLine(DateTime.Now.ToString() 
-                    + " Error getting files");
+                    + " Error getting files: " + ex.GetBaseException().Message);
                 sw.WriteLine("Stopped - Deleting files from Scale");
             }
             finally
@@ -824,9 +824,9 @@ namespace TransferKScale
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                sw.WriteLine(DateTime.Now.ToString() + " Error copying files");
+                sw.WriteLine(DateTime.Now.ToString() + " Error copying files: " + ex.GetBaseException().Message);
                 sw.WriteLine("Stop - Copying files from Scales.");
             }
             finally
