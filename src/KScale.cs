@@ -54,12 +54,12 @@ namespace TransferKScale
 		/// MaxBal must be at least the number of rows in equipos. If it is smaller, writing past
 		/// the end of Bal throws inside GetScalesFromDB, which then returns 0 and keeps no scale.
 		/// </summary>
-		public KScale(StreamWriter sw, int MaxBal, string[][] DirectoryVector, TextBox PrLabel)
+		public KScale(StreamWriter sw, int MaxBal, string[][] DirectoryVector, TextBox ProgressLog)
 		{
 			log =  sw;
 			DirVector = DirectoryVector;
 			Bal = new Balanzas[MaxBal];
-			ProgLog  = PrLabel; 
+			ProgLog  = ProgressLog; 
 			 
 			if (CheckAccessDBaseConn(BBDD))
 			{
@@ -158,7 +158,7 @@ namespace TransferKScale
 				Console.WriteLine(ex.ToString());
 				log.WriteLine (Recursos_Localizables.StringResources.Log_ErrReadDB);
 				// Any failure discards rows already read and reports 0 scales.
-				return num_eqp = 0;
+				return 0;
 			}			
 		}
 
@@ -176,12 +176,12 @@ namespace TransferKScale
             }
 
 
-            String[] freedrive = Directory.GetLogicalDrives();
-            foreach (String drivesAvailable in freedrive)
+            String[] usedDrives = Directory.GetLogicalDrives();
+            foreach (String usedDrive in usedDrives)
             {
                 // GetLogicalDrives returns roots such as "C:\", so the first character is the
                 // letter in use. Removing a letter that is not in the list does nothing.
-                charlist.Remove(drivesAvailable[0]);
+                charlist.Remove(usedDrive[0]);
             }
 
             // Returns the first free letter in alphabetical order. With L and M in use it returns
@@ -499,7 +499,7 @@ namespace TransferKScale
 				netUnMapinfo.Arguments = arguments;
 				netunMap.StartInfo = netUnMapinfo;
 				netunMap.StartInfo.CreateNoWindow = true;
-				bool process2exit = netunMap.Start();
+				netunMap.Start();
 			
 				string message = netunMap.StandardOutput.ReadToEnd();
 				netunMap.WaitForExit(300);
