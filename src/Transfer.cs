@@ -319,7 +319,7 @@ namespace TransferKScale
         /// <param name="e">No hace nada</param>
         private void Form1_Load(object sender, EventArgs e)
         {
-            StartUpParam QuarkParam;
+            StartUpParam CommandLineParam;
 
             try
             {
@@ -342,8 +342,8 @@ namespace TransferKScale
                 {
                     // The hide option has to be read before KScale is created, so the right output
                     // box is visible.
-                    QuarkParam = ReadStartUpParam(StartP);
-                    if (QuarkParam.Hide == true) this.Hide();
+                    CommandLineParam = ReadStartUpParam(StartP);
+                    if (CommandLineParam.Hide == true) this.Hide();
                     else
                     {
                         textBox2.Visible = true;
@@ -360,11 +360,11 @@ namespace TransferKScale
                     // With no scales in the database, All and Server runs go to the error path.
                     if (TouchKScale.NumBal == 0) FlagDBScales = false;
                     
-                    ExecParameters(QuarkParam);
+                    ExecParameters(CommandLineParam);
                     
                     // A hidden run closes once the work is done; a visible one stays open to show
                     // the output.
-                    if (QuarkParam.Hide == true)
+                    if (CommandLineParam.Hide == true)
                         Close();
                 }
                 else    // Inicializaciones estándar
@@ -537,8 +537,7 @@ namespace TransferKScale
         {
             try
             {
-                String[] TBips = new String[4];
-                TBips = ip.Split('.');
+                String[] TBips = ip.Split('.');
                 // Fewer than four parts throws here before any box is set, so the boxes stay
                 // empty.
                 for (int i = 0; i < 4; i++)
@@ -665,18 +664,15 @@ namespace TransferKScale
                     switch (CbScales.SelectedIndex)
                     {
                         case 0:         // Transferir al servidor
-                            int iServerScale = 0;
-                            TouchKScale.TransferFiles(iServerScale, chBxOverWrite.Checked);
+                            TouchKScale.TransferFiles(0, chBxOverWrite.Checked);
                             break;
                         case 1:         // Transferir a todos
                             TouchKScale.TransferFilesNet(chBxOverWrite.Checked);
                             break;
                         default:            // Transferir a la balanza elegida en el combo box
-                            int iScale;
                             // The first two combo items are the server and all-scales entries from
                             // the designer, so combo index 4 selects Bal[2].
-                            iScale = CbScales.SelectedIndex - 2;
-                            TouchKScale.TransferFiles(iScale, chBxOverWrite.Checked);
+                            TouchKScale.TransferFiles(CbScales.SelectedIndex - 2, chBxOverWrite.Checked);
                             break;
                     }
                 }
@@ -741,16 +737,13 @@ namespace TransferKScale
                             switch (CbScales.SelectedIndex)
                             {
                                 case 0:         // Borrar ficheros en el servidor
-                                    int iServerScale = 0;
-                                    TouchKScale.DeleteFiles(iServerScale);
+                                    TouchKScale.DeleteFiles(0);
                                     break;
                                 case 1:         // Borrar ficheros en todas las balanzas
                                     TouchKScale.DeleteFilesNet();
                                     break;
                                 default:            // Borrar ficheros en la balanza elegida en el combobox
-                                    int iScale;
-                                    iScale = CbScales.SelectedIndex - 2;
-                                    TouchKScale.DeleteFiles(iScale);
+                                    TouchKScale.DeleteFiles(CbScales.SelectedIndex - 2);
                                     break;
                             }
                         }
@@ -797,19 +790,15 @@ namespace TransferKScale
                     switch (CbScales.SelectedIndex)
                     {
                         case 0:         // Copiar desde el servidor
-                            int iServerScale = 0;
-                            TouchKScale.ReceiveFiles(iServerScale, chBxOverWrite.Checked);
+                            TouchKScale.ReceiveFiles(0, chBxOverWrite.Checked);
                             break;
                         case 1:         // Copiar desde todas
                             // Choosing all scales receives from slot 0, the same as the server
                             // choice.
-                            iServerScale = 0;
-                            TouchKScale.ReceiveFiles(iServerScale, chBxOverWrite.Checked);
+                            TouchKScale.ReceiveFiles(0, chBxOverWrite.Checked);
                             break;
                         default:            // Copiar desde la balanza elegida en el combobox
-                            int iScale;
-                            iScale = CbScales.SelectedIndex - 2;
-                            TouchKScale.ReceiveFiles(iScale, chBxOverWrite.Checked);
+                            TouchKScale.ReceiveFiles(CbScales.SelectedIndex - 2, chBxOverWrite.Checked);
                             break;
                     }
                 }
